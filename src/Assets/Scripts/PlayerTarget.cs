@@ -28,6 +28,6 @@ public class PlayerTarget : MonoBehaviour
 
 
     void MoveToPlayer(Vector2 Target){
-        transform.parent.transform.position = Vector3.MoveTowards(transform.position, new Vector2(Target.x, transform.position.y), 3 * Time.deltaTime);
+        transform.parent.position = Vector3.MoveTowards(transform.position, new Vector2(Target.x, transform.position.y), 3 * Time.deltaTime);
     }
 }
